@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+namespace Tellevik.Service.X400.Job.Shared
+{
+  public interface IUAFIResponse
+  {
+    /// <summary>
+    /// Success and StatusText summarise the client run; Messages holds the lines it reported.
+    /// </summary>
+    bool Success { get; set; }
+
+    string StatusText { get; set; }
+
+    IList<string> Messages { get; set; }
+  }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+namespace Tellevik.Service.X400.Job.Shared
+{
+  public interface IXmlWrapper
+  {
+    /// <summary>
+    /// Reads typed values by XPath; Update writes changes back to the file.
+    /// </summary>
+    T GetElementByXPath<T>(string xPath);
+
+    IList<T> GetElementsByXPath<T>(string xPath);
+
+    void Update();
+  }
+}
