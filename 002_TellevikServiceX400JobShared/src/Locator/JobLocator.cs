@@ -1,3 +1,4 @@
+using Castle.MicroKernel;
 using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using Tellevik.Service.X400.Job.Shared.BO;
@@ -164,7 +165,7 @@ namespace Tellevik.Service.X400.Job.Shared.Locator
     {
       // The anonymous object's property names must match the implementation's constructor
       // parameter names, or Windsor cannot supply these values.
-      return Container.Resolve<IXmlWrapper>(new { XmlFile = XmlFile, nsKey = nsKey, nameSpace = nameSpace });
+      return Container.Resolve<IXmlWrapper>(Arguments.FromProperties(new { xmlFilePath = XmlFile, keyNameSpace = nsKey, uriNameSpace = nameSpace }));
     }
 
     public static IX400MessageCache GetMessageCache()
