@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Tellevik.Service.X400.Tests
 {
+    [Collection("X400")]
     public class ContentTypeTests
     {
         [Fact]
