@@ -58,9 +58,11 @@ namespace Tellevik.Service.X400.Tests
         public void FetchTakesEveryWaitingMessageAndAFailedLogonIsMailed()
         {
             fixture.Setup(ArchiveAll);
+            Assert.Equal(0, JobLocator.GetJob().Exec());
+            Assert.Empty(fixture.Mails());
+
             fixture.Drop("M1");
             fixture.Drop("M2");
-
             Assert.Equal(0, JobLocator.GetJob().Exec());
             Assert.Equal("FETCH : all", File.ReadAllText(Path.Combine(fixture.Work, "Command.txt")).Trim());
             Assert.Equal(new[] { "M1", "M2" }, File.ReadAllLines(Path.Combine(fixture.Work, "Cache.txt")));
@@ -79,11 +81,7 @@ namespace Tellevik.Service.X400.Tests
         public void ParseReadsTheHeaderAndProbesEachPart()
         {
             fixture.Setup(ArchiveAll);
-            fixture.Drop("M1");
-            foreach (var file in Directory.GetFiles(fixture.Mailbox, "M1.*"))
-                File.Move(file, Path.Combine(fixture.Work, Path.GetFileName(file)));
-
-            var message = JobLocator.GetMessageParser().Parse(JobLocator.GetFileManager().ListFileNamesForMessageId("M1"));
+            var message = fixture.Fetch("M1");
 
             Assert.Equal("M1", message.Id);
             Assert.Equal("Invoice 4711", message.Subject);

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
+using Tellevik.Service.X400.Job.Shared.BO;
 using Tellevik.Service.X400.Job.Shared.Locator;
 using Tellevik.Service.X400.Scheduler.Shared.Locator;
 using Xunit;
@@ -93,6 +94,16 @@ namespace Tellevik.Service.X400.Tests
                 "CREATION_TIME = " + creationTime, "SUBMISSION_TIME = 261214120100Z" });
             File.WriteAllText(Path.Combine(Mailbox, id + ".001"), Edifact);
             File.WriteAllText(Path.Combine(Mailbox, id + ".002"), Plain);
+        }
+
+        /// <summary>
+        /// Drops a message, fetches it through the mailbox client and parses it, as the job does.
+        /// </summary>
+        public IX400Message Fetch(string id)
+        {
+            Drop(id);
+            JobLocator.GetProcess().Call(JobLocator.GetCommandFactory().CreateFetchAllCommand());
+            return JobLocator.GetMessageParser().Parse(JobLocator.GetFileManager().ListFileNamesForMessageId(id));
         }
 
         public string[] OutputFiles(string pattern)

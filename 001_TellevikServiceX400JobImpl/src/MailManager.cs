@@ -74,6 +74,7 @@ namespace Tellevik.Service.X400.Job.Impl
                 // The name shown to the recipient comes from the attachment entry, not from the
                 // path on disk.
                 disposition.FileName = attachement.Name;
+                data.Name = attachement.Name;
                 disposition.Size = size;
                 disposition.DispositionType = "attachment";
 

@@ -50,7 +50,7 @@ namespace Tellevik.Service.X400.Job.Impl.Processor
             {
                 FileManager.WriteFile(partUnique + "_" + "Part" + partIndex + ".bin", part.Content);
 
-                sb.AppendFormat("MessagePart{0}-ContentType   : {1}\r\n", partIndex, part.ContentType);
+                sb.AppendFormat("MessagePart{0}-ContentType   : {1}\r\n", partIndex, part.ContentType.MIMEType);
                 sb.AppendFormat("MessagePart{0}-ContentLength : {1}\r\n", partIndex, part.ContentLength);
 
                 partIndex++;
