@@ -1,6 +1,7 @@
 using System.Text;
 using Tellevik.Service.X400.Job.Shared.Locator;
 using Xunit;
+using static Tellevik.Service.X400.Tests.X400Fixture;
 
 namespace Tellevik.Service.X400.Tests
 {
@@ -8,13 +9,13 @@ namespace Tellevik.Service.X400.Tests
     public class ContentTypeTests
     {
         [Fact]
-        public void EdifactInterchangeIsProbedWithItsMessageType()
+        public void EdifactInterchangeIsProbedWithItsMessageTypeAndPlainTextAsUnknown()
         {
-            var text = "UNA:+.? '\r\nUNB+UNOC:3+SENDER+RECEIVER+240131:1230+1'\r\nUNH+1+INVOIC:D:96A:UN'\r\nBGM+380+4711+9'\r\nUNT+3+1'\r\nUNZ+1+1'\r\n";
-            var contentType = JobLocator.GetFileManager().ProbeContentType(Encoding.ASCII.GetBytes(text));
-            Assert.Equal("application/edifact", contentType.MIMEType);
-            Assert.Equal("INVOIC", contentType.SubType);
-            var plain = JobLocator.GetFileManager().ProbeContentType(Encoding.ASCII.GetBytes("Hello"));
+            var edifact = JobLocator.GetFileManager().ProbeContentType(Encoding.ASCII.GetBytes(Edifact));
+            Assert.Equal("application/edifact", edifact.MIMEType);
+            Assert.Equal("INVOIC", edifact.SubType);
+
+            var plain = JobLocator.GetFileManager().ProbeContentType(Encoding.ASCII.GetBytes(Plain));
             Assert.Equal("unknown", plain.MIMEType);
             Assert.Equal("unknown", plain.SubType);
         }
