@@ -119,8 +119,9 @@ namespace Tellevik.Service.X400.Tests
             var newMails = Path.Combine(mailDirectory, "new");
             if (!Directory.Exists(newMails))
                 return new List<string>();
-            var mails = Directory.GetFiles(newMails).Select(File.ReadAllText).ToList();
-            Directory.GetFiles(newMails).ToList().ForEach(File.Delete);
+            var files = Directory.GetFiles(newMails);
+            var mails = files.Select(File.ReadAllText).ToList();
+            files.ToList().ForEach(File.Delete);
             return mails;
         }
 
