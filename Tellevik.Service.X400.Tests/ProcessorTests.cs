@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Mail;
 using System.Text;
 using Tellevik.Service.X400.Job.Shared.Locator;
 using Xunit;
@@ -62,6 +63,22 @@ namespace Tellevik.Service.X400.Tests
             Assert.Contains("name=INVOIC_0.EDI", mail);
             Assert.Contains("name=Part_1.bin", mail);
             Assert.Contains(Convert.ToBase64String(Encoding.ASCII.GetBytes(Plain)), mail);
+        }
+
+        [Fact]
+        public void SendMailThatTheServerRefusesReleasesTheAttachedFiles()
+        {
+            fixture.Setup(Rule("Static", Setting("Match", "true"), "SendMail", Setting("Recipient", "edi@localhost")));
+            var config = Path.Combine(fixture.Root, "Config.xml");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1", "127.0.0.2"));
+            fixture.Drop("M1");
+
+            Assert.Throws<SmtpException>(() => JobLocator.GetJob().Exec());
+
+            var attached = Directory.GetFiles(fixture.Work, "tmp*");
+            Assert.Equal(2, attached.Length);
+            foreach (var file in attached)
+                File.Open(file, FileMode.Open, FileAccess.Write, FileShare.None).Dispose();
         }
 
         [Fact]

@@ -217,6 +217,8 @@ namespace Tellevik.Service.X400.Job.Impl
 
             random.GetBytes(buffer);
 
+            random.Dispose();
+
             String part1 = time.ToString("yyyyMMddHHmmssfff");
 
             String part2 = BitConverter.ToString(buffer).Replace("-", String.Empty);
