@@ -34,11 +34,12 @@ namespace Tellevik.Service.X400.Job.Shared.Locator
     }
 
     /// <summary>
-    /// Drops the container so the next access builds and installs a fresh one; instances registered
-    /// through Register are lost with it.
+    /// Disposes and drops the container so the next access builds and installs a fresh one;
+    /// instances registered through Register are lost with it.
     /// </summary>
     public static void Reset()
     {
+      _container?.Dispose();
       _container = null;
     }
 

@@ -8,8 +8,8 @@ namespace Tellevik.Service.X400.Scheduler.Shared.Locator
     public class SchedulerLocator
     {
         /// <summary>
-        /// Built on first use and kept for the process; Reset drops it so the next access builds a
-        /// fresh container and reinstalls.
+        /// Built on first use and kept for the process; Reset disposes and drops it so the next
+        /// access builds a fresh container and reinstalls.
         /// </summary>
         private static WindsorContainer _container = null;
         private static WindsorContainer Container
@@ -28,6 +28,7 @@ namespace Tellevik.Service.X400.Scheduler.Shared.Locator
         }
         public static void Reset()
         {
+            _container?.Dispose();
             _container = null;
         }
         public static void Register<T>(T instance) where T : class
