@@ -22,9 +22,9 @@ namespace Tellevik.Service.X400.Job.Impl.Parser
             // EDIFACT here and yields null instead of an index error.
             if (Message.Length < 9) return null;
 
-            var ElementSeperator = Message[3];
-            var DataElementSeperator = Message[4];
-            var SegmentIdentifier = Message[8];
+            var ComponentSeparator = Message[3];
+            var DataElementSeparator = Message[4];
+            var SegmentTerminator = Message[8];
 
             // Contenttype
             IContentType contenttype = JobLocator.GetContentType();
@@ -36,13 +36,13 @@ namespace Tellevik.Service.X400.Job.Impl.Parser
             {
                 // Text after the final segment terminator, such as a trailing newline, becomes one
                 // more segment with only a tag part.
-                foreach (String Line in Message.Split(SegmentIdentifier))
+                foreach (String Line in Message.Split(SegmentTerminator))
                 {
-                    String[] Parts = Line.Split(DataElementSeperator);
+                    String[] Parts = Line.Split(DataElementSeparator);
                     var Data = new List<String[]>();
                     for (int i = 1; i < Parts.Length; i++)
                     {
-                        Data.Add(Parts[i].Split(ElementSeperator));
+                        Data.Add(Parts[i].Split(ComponentSeparator));
                     }
                     stream.Write(Parts[0], Data);
                 }
