@@ -25,7 +25,7 @@ namespace Tellevik.Service.X400.Job.Impl
         /// Update must be called first, because the document and the namespace manager are only
         /// created there.
         /// </summary>
-        public T1 GetElementByXPath<T1>(String xPath)
+        public T GetElementByXPath<T>(String xPath)
         {
             if (String.IsNullOrWhiteSpace(xPath))
                 throw new ArgumentNullException(xPath);
@@ -36,21 +36,21 @@ namespace Tellevik.Service.X400.Job.Impl
             if (node == null)
                 throw new KeyNotFoundException(xPath);
 
-            return ConvertNode<T1>(node);
+            return ConvertNode<T>(node);
         }
 
-        public IList<T2> GetElementsByXPath<T2>(String xPath)
+        public IList<T> GetElementsByXPath<T>(String xPath)
         {
             if (String.IsNullOrWhiteSpace(xPath))
                 throw new ArgumentNullException(xPath);
 
-            var list = new List<T2>();
+            var list = new List<T>();
 
             var nodeList = xmlDocument.SelectNodes(xPath, nsManager);
 
             foreach (XmlNode node in nodeList)
             {
-                var value = ConvertNode<T2>(node);
+                var value = ConvertNode<T>(node);
 
                 list.Add(value);
             }
@@ -58,22 +58,22 @@ namespace Tellevik.Service.X400.Job.Impl
             return list;
         }
 
-        private T3 ConvertNode<T3>(XmlNode node)
+        private T ConvertNode<T>(XmlNode node)
         {
-            if (typeof(T3) == typeof(String))
+            if (typeof(T) == typeof(String))
             {
-                return (T3)Convert.ChangeType(node.InnerText, typeof(T3));
+                return (T)Convert.ChangeType(node.InnerText, typeof(T));
             }
-            else if (typeof(T3) == typeof(Boolean))
+            else if (typeof(T) == typeof(Boolean))
             {
-                return (T3)Convert.ChangeType(node.InnerText, typeof(T3));
+                return (T)Convert.ChangeType(node.InnerText, typeof(T));
             }
-            else if (typeof(T3) == typeof(IRange))
+            else if (typeof(T) == typeof(IRange))
             {
                 var parser = JobLocator.GetRangeParser();
-                return (T3)(Object)parser.Parse(node.InnerText);
+                return (T)(Object)parser.Parse(node.InnerText);
             }
-            else if (typeof(T3) == typeof(IX400MessageRule))
+            else if (typeof(T) == typeof(IX400MessageRule))
             {
 
                 var rule = JobLocator.GetMessageRule();
@@ -84,9 +84,9 @@ namespace Tellevik.Service.X400.Job.Impl
                 rule.Processor = ConvertNode<IX400MessageProcessor>(node["Processor"]);
 
 
-                return (T3)((Object)rule);
+                return (T)((Object)rule);
             }
-            else if (typeof(T3) == typeof(IX400MessageMatcher))
+            else if (typeof(T) == typeof(IX400MessageMatcher))
             {
                 // The "Type" attribute selects the implementation; each child element supplies one
                 // setting through its "Name" attribute and its text.
@@ -103,9 +103,9 @@ namespace Tellevik.Service.X400.Job.Impl
                 }
 
 
-                return (T3)((Object)matcher);
+                return (T)((Object)matcher);
             }
-            else if (typeof(T3) == typeof(IX400MessageProcessor))
+            else if (typeof(T) == typeof(IX400MessageProcessor))
             {
                 // get type attribute
                 var type = node.Attributes["Type"].Value;
@@ -124,7 +124,7 @@ namespace Tellevik.Service.X400.Job.Impl
 
                 #endregion
 
-                return (T3)((Object)processor);
+                return (T)((Object)processor);
             }
             else
                 throw new NotSupportedException();

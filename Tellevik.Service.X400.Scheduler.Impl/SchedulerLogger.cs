@@ -6,9 +6,9 @@ namespace Tellevik.Service.X400.Scheduler.Impl {
         private string sSource = "Tellevik.Service.X400.Scheduler";
 
         /// <summary>
-        /// Property return el source del event log
+        /// The event log source, created in the Application log when it does not exist yet.
         /// </summary>
-        public string EventSouce {
+        public string EventSource {
             get {
                 // Creating a source needs administrative rights; this check runs on every log
                 // call.
@@ -25,13 +25,13 @@ namespace Tellevik.Service.X400.Scheduler.Impl {
             // doubled.
             string txt = string.Format(format, args);
 
-            System.Diagnostics.EventLog.WriteEntry(this.EventSouce, txt, System.Diagnostics.EventLogEntryType.Information);
+            System.Diagnostics.EventLog.WriteEntry(this.EventSource, txt, System.Diagnostics.EventLogEntryType.Information);
         }
 
         public void Error(string format, params object[] args) {
             string txt = string.Format(format, args);
 
-            System.Diagnostics.EventLog.WriteEntry(this.EventSouce, txt, System.Diagnostics.EventLogEntryType.Error);
+            System.Diagnostics.EventLog.WriteEntry(this.EventSource, txt, System.Diagnostics.EventLogEntryType.Error);
         }
     }
 }

@@ -15,16 +15,16 @@ namespace Tellevik.Service.X400.Job.Impl.Parser
         {
             if (String.IsNullOrWhiteSpace(address)) throw new ArgumentNullException("address");
 
-            IX400Address robAddress = JobLocator.GetX400Address();
-            robAddress.Administrationmanagementdomain = "";
-            robAddress.Countryname = "";
-            robAddress.DDA_RFC_822 = "";
-            robAddress.FREEFORM = "";
-            robAddress.Givenname = "";
-            robAddress.Initials = "";
-            robAddress.OrganizationalUnitnames = "";
-            robAddress.Organizationname = "";
-            robAddress.Surname = "";
+            IX400Address x400Address = JobLocator.GetX400Address();
+            x400Address.Administrationmanagementdomain = "";
+            x400Address.Countryname = "";
+            x400Address.DDA_RFC_822 = "";
+            x400Address.FREEFORM = "";
+            x400Address.Givenname = "";
+            x400Address.Initials = "";
+            x400Address.OrganizationalUnitnames = "";
+            x400Address.Organizationname = "";
+            x400Address.Surname = "";
 
             foreach (var pair in address.Split(';'))
             {
@@ -41,31 +41,31 @@ namespace Tellevik.Service.X400.Job.Impl.Parser
                 switch (key)
                 {
                     case "A":
-                        robAddress.Administrationmanagementdomain = value;
+                        x400Address.Administrationmanagementdomain = value;
                         break;
                     case "C":
-                        robAddress.Countryname = value;
+                        x400Address.Countryname = value;
                         break;
                     case "DDA:RFC-822":
-                        robAddress.DDA_RFC_822 = value;
+                        x400Address.DDA_RFC_822 = value;
                         break;
                     case "FREEFORM":
-                        robAddress.FREEFORM = value;
+                        x400Address.FREEFORM = value;
                         break;
                     case "O":
-                        robAddress.Organizationname = value;
+                        x400Address.Organizationname = value;
                         break;
                     case "OU":
-                        robAddress.OrganizationalUnitnames = value;
+                        x400Address.OrganizationalUnitnames = value;
                         break;
                     case "S":
-                        robAddress.Surname = value;
+                        x400Address.Surname = value;
                         break;
                     case "G":
-                        robAddress.Givenname = value;
+                        x400Address.Givenname = value;
                         break;
                     case "I":
-                        robAddress.Initials = value;
+                        x400Address.Initials = value;
                         break;
                     default:
                         // Unknown attribute keys are rejected rather than ignored, so an address
@@ -74,7 +74,7 @@ namespace Tellevik.Service.X400.Job.Impl.Parser
                 }
             }
 
-            return robAddress;
+            return x400Address;
         }
     }
 }

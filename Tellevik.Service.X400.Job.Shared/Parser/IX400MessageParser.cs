@@ -7,6 +7,6 @@ namespace Tellevik.Service.X400.Job.Shared.Parser
     /// <summary>
     /// All files belonging to one message id are parsed together into a single message.
     /// </summary>
-    IX400Message Parse(IList<string> FilesName);
+    IX400Message Parse(IList<string> FileNames);
   }
 }
