@@ -1,4 +1,5 @@
 using System;
+using Tellevik.Service.X400.Job.Shared;
 using Tellevik.Service.X400.Job.Shared.BO;
 using Tellevik.Service.X400.Job.Shared.Locator;
 using System.IO;
@@ -31,13 +32,13 @@ namespace Tellevik.Service.X400.Job.Impl
 
             foreach (var file in directoryInfo.GetFiles())
             {
-                if (file.Name.Equals("Command.txt"))
+                if (file.Name.Equals(Constants.CommandFileName))
                     file.Delete();
 
-                if (file.Name.Equals("Response.txt"))
+                if (file.Name.Equals(Constants.ResponseFileName))
                     file.Delete();
 
-                if (file.Name.StartsWith("tmp"))
+                if (file.Name.StartsWith(Constants.TempPrefix))
                     file.Delete();
 
                 // Matches the message files the client writes, ".hdr" or a three-digit extension
@@ -53,7 +54,7 @@ namespace Tellevik.Service.X400.Job.Impl
             if (String.IsNullOrWhiteSpace(Command))
                 throw new ArgumentNullException("Command");
 
-            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + "Command.txt";
+            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + Constants.CommandFileName;
 
             File.WriteAllLines(filePath, new List<String>() { Command });
         }
@@ -63,7 +64,7 @@ namespace Tellevik.Service.X400.Job.Impl
             if (String.IsNullOrWhiteSpace(MessageId))
                 throw new ArgumentNullException("MessageId");
 
-            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + "Cache.txt";
+            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + Constants.CacheFileName;
 
             File.AppendAllLines(filePath, new List<String>() { MessageId });
         }
@@ -77,7 +78,7 @@ namespace Tellevik.Service.X400.Job.Impl
                 throw new ArgumentNullException("Message");
 
 
-            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + "LogFile.txt";
+            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + Constants.LogFileName;
 
             var finalString = string.Format("{0} - {1:yyyy-MM-dd HH:mm:ss} - {2}", Key, dateTime, Message);
             File.AppendAllLines(filePath, new List<String>() { finalString });
@@ -87,12 +88,12 @@ namespace Tellevik.Service.X400.Job.Impl
 
         public IList<String> ReadResponseTextFile()
         {
-            return ReadTextFile("Response.txt");
+            return ReadTextFile(Constants.ResponseFileName);
         }
 
         public IList<String> ReadCacheFile()
         {
-            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + "Cache.txt";
+            var filePath = JobConfiguration.UAFIWorkingPath + "\\" + Constants.CacheFileName;
 
             // A missing cache file means nothing has been seen yet, so an empty list is returned
             // instead of throwing.
@@ -234,7 +235,7 @@ namespace Tellevik.Service.X400.Job.Impl
             var unique = CreateUniquePattern(DateTime.Now);
 
             // The "tmp" prefix puts these files in the set that CleanupTempDirectory deletes.
-            return JobConfiguration.UAFIWorkingPath + "\\" + "tmp" + unique + PostFileName;
+            return JobConfiguration.UAFIWorkingPath + "\\" + Constants.TempPrefix + unique + PostFileName;
         }
 
 

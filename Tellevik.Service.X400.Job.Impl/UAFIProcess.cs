@@ -53,8 +53,8 @@ namespace Tellevik.Service.X400.Job.Impl
 
             sb.Append("-v");
             sb.AppendFormat(" -path \"{0}\"", JobConfiguration.UAFIConfigPath);
-            sb.AppendFormat(" {0}", "Command.txt");
-            sb.AppendFormat(" {0}", "Response.txt");
+            sb.AppendFormat(" {0}", Constants.CommandFileName);
+            sb.AppendFormat(" {0}", Constants.ResponseFileName);
 
             // The logged copy is built before the password is appended, so the log shows "****" in
             // its place.

@@ -54,14 +54,14 @@ namespace Tellevik.Service.X400.Job.Impl.Locator
 
             // Processors and matchers are resolved by these names from the rule configuration, so
             // renaming one breaks existing rules.
-            container.Register(Component.For<IX400MessageProcessor>().ImplementedBy<CopyEDIFACTMessageProcessor>().Named("CopyEDIFACT").LifestyleTransient());
-            container.Register(Component.For<IX400MessageProcessor>().ImplementedBy<ArchiveMessageProcessor>().Named("Archive").LifestyleTransient());
+            container.Register(Component.For<IX400MessageProcessor>().ImplementedBy<CopyEDIFACTMessageProcessor>().Named(ProcessorType.CopyEDIFACT).LifestyleTransient());
+            container.Register(Component.For<IX400MessageProcessor>().ImplementedBy<ArchiveMessageProcessor>().Named(ProcessorType.Archive).LifestyleTransient());
             // SendMail and the matchers are transient because Config stores per-rule settings, and
             // a singleton would let rules overwrite each other.
-            container.Register(Component.For<IX400MessageProcessor>().ImplementedBy<SendMailProcessor>().Named("SendMail").LifestyleTransient());
+            container.Register(Component.For<IX400MessageProcessor>().ImplementedBy<SendMailProcessor>().Named(ProcessorType.SendMail).LifestyleTransient());
                         
-            container.Register(Component.For<IX400MessageMatcher>().ImplementedBy<StaticMatcher>().Named("Static").LifestyleTransient());
-            container.Register(Component.For<IX400MessageMatcher>().ImplementedBy<X400AddressMatcher>().Named("Address").LifestyleTransient());
+            container.Register(Component.For<IX400MessageMatcher>().ImplementedBy<StaticMatcher>().Named(MatcherType.Static).LifestyleTransient());
+            container.Register(Component.For<IX400MessageMatcher>().ImplementedBy<X400AddressMatcher>().Named(MatcherType.Address).LifestyleTransient());
 
             container.Register(Component.For<IX400AddressComparer>().ImplementedBy<Comparer.X400AddressComparer>().LifestyleSingleton());
 

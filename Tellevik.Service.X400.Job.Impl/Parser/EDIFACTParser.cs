@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Tellevik.Service.X400.Job.Shared;
 using Tellevik.Service.X400.Job.Shared.BO;
 using Tellevik.Service.X400.Job.Shared.Locator;
 using Tellevik.Service.X400.Job.Shared.Parser;
@@ -28,7 +29,7 @@ namespace Tellevik.Service.X400.Job.Impl.Parser
 
             // Contenttype
             IContentType contenttype = JobLocator.GetContentType();
-            contenttype.MIMEType = "application/edifact";
+            contenttype.MIMEType = Constants.ContentTypeEdifact;
             contenttype.SubType = "UNKNOWN";
             // The stream decides the message type from the segments written to it; SubType stays
             // "UNKNOWN" only if the stream cannot be created.

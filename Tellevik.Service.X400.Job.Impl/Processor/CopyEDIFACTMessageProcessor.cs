@@ -31,7 +31,7 @@ namespace Tellevik.Service.X400.Job.Impl.Processor
             {
                 // Only parts whose MIME type is exactly "application/edifact" are copied; other
                 // parts are ignored.
-                if (part.ContentType.MIMEType.Equals("application/edifact"))
+                if (part.ContentType.MIMEType.Equals(Constants.ContentTypeEdifact))
                 {
 
                     // A fresh unique pattern is made for each part, so two EDIFACT parts of one

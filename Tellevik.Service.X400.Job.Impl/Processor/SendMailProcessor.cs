@@ -62,7 +62,7 @@ namespace Tellevik.Service.X400.Job.Impl.Processor
                 // Only EDIFACT parts are named after their message type; for example an EDIFACT
                 // part of type INVOIC at index 1 becomes "INVOIC_1.EDI", while any other part at
                 // index 0 is "Part_0.bin".
-                if ("application/edifact".Equals(part.ContentType.MIMEType))
+                if (Constants.ContentTypeEdifact.Equals(part.ContentType.MIMEType))
                 {
                     name = part.ContentType.SubType;
                     ext = "EDI";
