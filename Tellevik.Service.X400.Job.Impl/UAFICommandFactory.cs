@@ -13,7 +13,7 @@ namespace Tellevik.Service.X400.Job.Impl
 
             // The client reads this single line from Command.txt and fetches every message waiting
             // in the mailbox.
-            command.CommandLine = string.Format("FETCH : all");
+            command.CommandLine = "FETCH : all";
 
             return command;
         }

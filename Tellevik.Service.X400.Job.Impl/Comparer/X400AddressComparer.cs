@@ -17,7 +17,7 @@ namespace Tellevik.Service.X400.Job.Impl.Comparer
             if (AddressA == null) throw new ArgumentNullException("AddressA");
             if (AddressB == null) throw new ArgumentNullException("AddressB");
 
-            return GetDifferences(AddressA, AddressB).Count == 0 ? true : false;
+            return GetDifferences(AddressA, AddressB).Count == 0;
         }
 
         private static List<PropertyInfo> GetDifferences(IX400Address AddressA, IX400Address AddressB)
