@@ -4,7 +4,8 @@ namespace Tellevik.Service.X400.Job.Shared
   public interface IUAFIResponse
   {
     /// <summary>
-    /// Success and StatusText summarise the client run; Messages holds the lines it reported.
+    /// Success and StatusText summarise the client run; Messages holds the ids of the messages it
+    /// fetched.
     /// </summary>
     bool Success { get; set; }
 

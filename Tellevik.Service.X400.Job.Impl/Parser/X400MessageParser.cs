@@ -41,7 +41,8 @@ namespace Tellevik.Service.X400.Job.Impl.Parser
 
         public IX400Message Parse(IList<String> FileNames)
         {
-            // A null list throws NullReferenceException here, not ArgumentNullException.
+            // A null list throws from Count() an ArgumentNullException for "source", not for
+            // "FileNames".
             if (FileNames.Count() == 0) throw new ArgumentNullException("FileNames");
 
             var hdrFiles = FileNames.Where(e => e.EndsWith(".hdr"));
